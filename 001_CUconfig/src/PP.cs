@@ -1,0 +1,259 @@
+using System;
+using System.IO.Ports;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.ComponentModel;
+using West.Common.Utils;
+
+namespace CUconfig
+{
+	/// <summary>
+	/// Builds the unit's commands and writes them through an SPort that the caller has already
+	/// opened.
+	/// </summary>
+	public static class PP
+	{
+		public static void Connect(SPort port, int round = 0)
+		{
+        }
+
+		public static object GetInfo(SPort port)
+		{
+            Connect(port, 0);
+            
+            // The version query goes out as one text line ending in CR LF; the second piece is
+            // empty, so nothing follows it.
+            string send = "ver 0\r\n";
+            string test3 = "";
+
+            Console.WriteLine(send);
+
+            port.Write(send, test3);
+            
+            
+            Console.WriteLine("Port written OK");
+
+            var result = GetDataResponse(port);
+
+			return result;
+		}
+
+        public static object ChangeCOM(SPort port, PortSettings settings)
+        {
+            Connect(port, 0);
+
+            Console.WriteLine(settings.Baud);
+            
+            
+            // Example: 57600, hardware flow, no parity, one stop bit and 8 data bits give "com
+            // 57600 HARD NO 1 8", followed by the " 0\r\n" trailer.
+            string send = "com " + settings.Baud;
+            if (settings.HardwareFlowControl)
+                send += " HARD";
+            else
+                send += " NONE";
+
+            // Parity values other than None, Even and Odd, and stop bits other than One and Two,
+            // add no field to the command.
+            if (settings.Parity == System.IO.Ports.Parity.None)
+                send += " NO";
+            else if (settings.Parity == System.IO.Ports.Parity.Even)
+                send += " EVEN";
+            else if (settings.Parity == System.IO.Ports.Parity.Odd)
+                send += " ODD";
+
+            if (settings.StopBits == StopBits.One)
+                send += " 1";
+            else if (settings.StopBits == StopBits.Two)
+                send += " 2";
+            
+
+            send += " " + settings.DataBits;
+
+            string test3 = " 0\r\n";
+
+            Console.WriteLine(send);
+            port.Write(send, test3);
+
+
+            Console.WriteLine("Port written OK");
+
+            var result = GetDataResponse(port);
+
+            return result;
+            
+        }
+
+
+        
+
+
+        /// <summary>
+        /// Static, so it holds the path from the most recent GetJournal call for the whole process.
+        /// </summary>
+        public static string logpath;
+		
+        //this essentially gets the entire journal into a string.
+        public static object GetJournal(SPort port, BackgroundWorker bw, string lp)
+		{
+            logpath = lp;
+		    int index = 0;
+		    string index2 = "";
+		    string journal = "";
+
+		    // Records are fetched one index at a time and appended in order until the unit answers
+		    // NACK.
+		    while (true)
+		    {
+                Connect(port, 0);
+
+                index2 = index.ToString();
+                
+                // Pads the index to eight digits, so 42 becomes "00000042"; an index of nine or
+                // more digits is sent unpadded.
+                if (index2.Length == 1)
+                    index2 = "0000000" + index2;
+                else if (index2.Length == 2)
+                    index2 = "000000" + index2;
+                else if (index2.Length == 3)
+                    index2 = "00000" + index2;
+                else if (index2.Length == 4)
+                    index2 = "0000" + index2;
+                else if (index2.Length == 5)
+                    index2 = "000" + index2;
+                else if (index2.Length == 6)
+                    index2 = "00" + index2;
+                else if (index2.Length == 7)
+                    index2 = "0" + index2;
+                else if(index2.Length == 8)
+                {
+                    //then the length is ok!                    
+                }
+
+                // The frame is STX, the command letter, the payload and ETX, and its checksum is
+                // written right after it as a second piece.
+                string command = '\u0002' + "R" + index2 + '\u0003';
+                string checksum = CalculateChecksum(command);
+
+                // Reports the raw record index, not a percentage.
+                bw.ReportProgress(index);
+
+                port.Write(command, checksum);
+
+                var response = ReadResponse(port);
+
+                // No more is returned
+                if (response == Response.NACK)
+                    return journal;
+
+                journal += response.ParsedData;
+
+                index++;
+		    }
+
+		}
+
+        public static object ClearJournal(SPort port)
+		{
+            Connect(port, 0);
+
+            string command = '\u0002' + "D" + '\u0003';
+            string checksum = CalculateChecksum(command);
+
+            port.Write(command, checksum);
+
+            var response = ReadResponse(port);
+
+            return response;
+
+		}
+
+        public static object UndoClearJournal(SPort port)
+		{
+            Connect(port, 0);
+
+            string command = '\u0002' + "W" + '\u0003';
+            string checksum = CalculateChecksum(command);
+
+            port.Write(command, checksum);
+
+            var response = ReadResponse(port);
+
+            return response;
+		}
+
+		public static void ChangeComParameters(SPort port, PortSettings ps)
+		{
+            Connect(port, 0);
+
+			// Any parity other than None or Even is sent as ODD.
+			var parity = ps.Parity == System.IO.Ports.Parity.None ? "NO" : ps.Parity == System.IO.Ports.Parity.Even ? "EVEN" : "ODD";
+
+			// Fixed-width frame: STX, "C", five fields each padded with spaces to eight
+			// characters, then ETX, 42 characters in all. For example, 9600 is sent as "9600    ".
+			var sb = new StringBuilder();
+			sb.Append((char) 2);
+			sb.Append("C");
+			sb.Append(ps.Baud.ToString().PadRight(8, ' '));
+			sb.Append(ps.HardwareFlowControl ? "HARD    " : "NONE    ");
+			sb.Append(parity.PadRight(8, ' '));
+			// Any stop-bit setting other than One is sent as 2.
+			sb.Append(ps.StopBits == StopBits.One ? "1       " : "2       ");
+			sb.Append(ps.DataBits.ToString().PadRight(8, ' '));
+			sb.Append((char) 3);
+			var data = sb.ToString();
+			var cs = CalculateChecksum(data);
+
+			port.Write(data, cs);
+
+			var res = ReadResponse(port);
+
+			// Any reply other than ACK is reported as a plain Exception.
+			if (res != Response.ACK)
+				throw new Exception();
+		}
+
+		private static Response ReadResponse(SPort port)
+		{
+			Response result = Response.ACK;
+
+            return result;
+        }
+
+
+
+		/// <summary>
+		/// Applied to each byte read through SerialPort.ReadTimeout, not to the whole reply.
+		/// </summary>
+		private static readonly TimeSpan TIMEOUT = TimeSpan.FromMilliseconds(3000); 
+        
+        private static string GetDataResponse(SPort port)
+		{
+		    var result = new StringBuilder();
+            
+            Console.WriteLine("1");
+
+            // Only the first character received is returned. A silent line raises a
+            // TimeoutException from ReadByte.
+            var etx = port.Read(TIMEOUT).First();
+            Console.WriteLine("3");
+
+
+            result.Append(etx);
+		    var data = result.ToString();
+			return data;
+		}
+
+        
+        /// <summary>
+        /// Adds the code page 850 bytes and keeps the total modulo 256 as two uppercase hex digits.
+        /// For example, STX "D" ETX is 2 + 68 + 3 = 73, which gives "49".
+        /// </summary>
+        private static string CalculateChecksum(string data)
+		{
+			var sum = Encoding.GetEncoding(850).GetBytes(data).Aggregate(0, (current, b) => current + b);
+			return (sum % 256).ToString("X2");
+		}
+	}
+}

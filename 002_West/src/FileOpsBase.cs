@@ -1,0 +1,12 @@
+using System.Security.Cryptography;
+using JetBrains.Annotations;
+
+namespace West
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public abstract class FileOpsBase
+    {
+    }
+}
