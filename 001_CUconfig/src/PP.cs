@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.ComponentModel;
-using West.Common.Utils;
+using West;
 
 namespace CUconfig
 {
@@ -216,9 +216,18 @@ namespace CUconfig
 
 		private static Response ReadResponse(SPort port)
 		{
-			Response result = Response.ACK;
+			// Other bytes, such as BUSY, are passed over until ACK, NACK or the STX of a frame.
+			var head = port.Read(TIMEOUT).First(c => c == ControlByte.ACK || c == ControlByte.NACK || c == ControlByte.STX);
+			if (head == ControlByte.ACK)
+				return Response.ACK;
+			if (head == ControlByte.NACK)
+				return Response.NACK;
 
-            return result;
+			// The frame's text runs up to ETX, and its two checksum characters follow.
+			var data = new string(port.Read(TIMEOUT).TakeWhile(c => c != ControlByte.ETX).ToArray());
+			port.Read(TIMEOUT).Take(2).ToArray();
+
+			return new Response { ParsedData = data };
         }
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -39,6 +40,12 @@ namespace West
         public static bool IsNullOrEmpty(this string value)
         {
             return String.IsNullOrEmpty(value);
+        }
+
+        /// <summary>Joins the text of the given <paramref name="items"/> with <paramref name="separator"/>.</summary>
+        public static string StringJoin<T>(this IEnumerable<T> items, string separator)
+        {
+            return String.Join(separator, items);
         }
 
         public static string Strip(this string source, [NotNull] Predicate<char> p)

@@ -3,6 +3,17 @@ using System;
 namespace West.Logging
 {
     /// <summary>
+    /// Ordered from least to most severe, so a numeric comparison can filter by level.
+    /// </summary>
+    public enum LogLevel
+    {
+        Debug,
+        Info,
+        Warning,
+        Error,
+    }
+
+    /// <summary>
     /// Defines a logger instance factory.
     /// </summary>
     public interface ILogger

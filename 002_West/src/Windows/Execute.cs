@@ -112,8 +112,9 @@ namespace West.Windows {
 					}
 				};
 				// This blocks until the UI thread runs fn, so calling it while the UI thread waits
-				// on this thread deadlocks.
-				_Dispatcher.Invoke(surrogate);
+				// on this thread deadlocks. The Delegate overload, which Mono's WindowsBase also
+				// has, runs at the same Send priority as Invoke(Action).
+				_Dispatcher.Invoke((Delegate)surrogate);
 				if (error != null) {
 					// Kasta det medföljande undantaget till anropande metod.
 					throw new Exception("Unhandled exception", error);
