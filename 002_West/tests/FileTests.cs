@@ -32,6 +32,17 @@ namespace West.Tests
 		}
 
 		[Fact]
+		public void A_file_is_opened_as_a_stream()
+		{
+			var file = Root.File("data.bin");
+			file.Write(stream => stream.Write(new byte[] { 1, 2, 3 }, 0, 3));
+			Assert.Equal(3, file.Read(stream => stream.Length));
+			using (var stream = file.Open(FileMode.Append, FileAccess.Write, FileShare.None))
+				stream.WriteByte(4);
+			Assert.Equal(new byte[] { 1, 2, 3, 4 }, file.ReadAllBytes());
+		}
+
+		[Fact]
 		public void A_file_moves_to_a_file_and_into_a_directory_then_is_deleted()
 		{
 			var first = Root.File("a.txt");
@@ -91,8 +102,9 @@ namespace West.Tests
 			var from = Root / "from";
 			from.EnsureCreated();
 			from.File("x.txt").WriteAllText("x");
-			var to = from.Move(Root / "to");
+			var to = from.Move(from + ".old");
 			Assert.False(from.Exists);
+			Assert.Equal("from.old", to.Name);
 			Assert.True(to.File("x.txt").Exists);
 
 			Assert.ThrowsAny<IOException>(() => to.Delete());
