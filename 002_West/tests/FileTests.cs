@@ -128,7 +128,7 @@ namespace West.Tests
 			}
 			Assert.False(Sys.File.Exists(path));
 
-			using (var kept = Sys.File.GetTemp(".dat") )
+			using (var kept = Sys.File.GetTemp(".dat"))
 			{
 				path = kept;
 				Assert.Equal(".dat", kept.File.Extension);
