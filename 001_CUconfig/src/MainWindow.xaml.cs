@@ -38,6 +38,8 @@ namespace CUconfig
         public string info;
         public string logdir;
         public int read_result;
+        // The line settings the unit accepted through button1_Click; null until a change succeeds.
+        private PortSettings _acceptedSettings;
 
         public MainWindow()
         {
@@ -70,7 +72,7 @@ namespace CUconfig
         /// <summary>
         /// Opens the port with the first panel's line settings and asks for the version. On success
         /// it unlocks the change panel and locks the first panel and the Test button, which freezes
-        /// the settings every later open uses.
+        /// the settings later opens use until the unit accepts new ones.
         /// </summary>
         private void TestPort(object sender, RoutedEventArgs args)
         {
@@ -109,9 +111,9 @@ namespace CUconfig
         {
             // Releases any earlier handle first, because the same COM port cannot be opened twice.
             ClosePort();
-            // Always uses the first panel's settings, the line the unit currently speaks, never
-            // the new values chosen in portSettingsControl1.
-            _port = SPort.Open(PortName2, portSettings.GetSettings());
+            // Uses the first panel's settings until the unit accepts the second panel's values,
+            // then those, so each open speaks the line the unit currently uses.
+            _port = SPort.Open(PortName2, _acceptedSettings ?? portSettings.GetSettings());
         }
 
         public void ClosePort()
@@ -134,7 +136,7 @@ namespace CUconfig
                 {
                     OpenPort();
                     // The new parameters come from the second panel and are sent over the link
-                    // that still uses the old settings.
+                    // with the settings the unit uses now.
                     var settings = portSettingsControl1.GetSettings();
                     info = (string)PP.ChangeCOM(_port, settings);
                     tbInfo.Text = info;
@@ -142,6 +144,7 @@ namespace CUconfig
                     // Only a reply of exactly "0" counts as success.
                     if (info == "0")
                     {
+                        _acceptedSettings = settings;
                         MessageBox.Show("COM parameters changed!");
                     }
                     else

@@ -243,14 +243,14 @@ namespace CUconfig
             
             Console.WriteLine("1");
 
-            // Only the first character received is returned. A silent line raises a
-            // TimeoutException from ReadByte.
-            var etx = port.Read(TIMEOUT).First();
+            // The reply is one text line, returned without its CR LF ending. A silent line raises
+            // a TimeoutException from ReadByte.
+            var etx = port.Read(TIMEOUT).TakeWhile(c => c != '\n').ToArray();
             Console.WriteLine("3");
 
 
             result.Append(etx);
-		    var data = result.ToString();
+		    var data = result.ToString().TrimEnd('\r');
 			return data;
 		}
 

@@ -120,7 +120,7 @@ namespace CUconfig
 		public static DataBitlength[] All = new DataBitlength[]
 		                                    	{
 		                                    		new DataBitlength(8),
-		                                    		new DataBitlength(9)
+		                                    		new DataBitlength(7)
 		                                    	};
 	}
 }

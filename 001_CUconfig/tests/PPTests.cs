@@ -86,12 +86,12 @@ namespace CUconfig.Tests
 		private const string STX = "\u0002", ETX = "\u0003", ACK = "\u0006", NACK = "\u0015", BUSY = "\u0016";
 
 		[Fact]
-		public void GetInfo_sends_the_version_query_and_returns_the_first_character_of_the_reply()
+		public void GetInfo_sends_the_version_query_and_returns_the_reply_line()
 		{
 			using (var unit = new Unit())
 			{
 				unit.Answer("2.14\r\n");
-				Assert.Equal("2", PP.GetInfo(unit.Port));
+				Assert.Equal("2.14", PP.GetInfo(unit.Port));
 				Assert.Equal("ver 0\r\n", unit.Received(7));
 			}
 		}
@@ -101,7 +101,7 @@ namespace CUconfig.Tests
 		{
 			using (var unit = new Unit())
 			{
-				unit.Answer("0");
+				unit.Answer("0\r\n");
 				Assert.Equal("0", PP.ChangeCOM(unit.Port, Unit.Settings(BaudRate.All[1], FlowControl.All[1])));
 				Assert.Equal("com 57600 HARD NO 1 8 0\r\n", unit.Received(25));
 			}

@@ -47,7 +47,7 @@ namespace West
         public System.Collections.Generic.Dictionary<TKey2, TValue> Get(TKey1 key)
         {
             return
-                _dictionary.Where(x => x.Key.Item1.Equals(key)).ToDictionary(x => x.Key.Item2, x => x.Value);
+                _dictionary.Where(x => Equals(x.Key.Item1, key)).ToDictionary(x => x.Key.Item2, x => x.Value);
         }
 
         public TValue GetValueOrDefault(TKey1 key1, TKey2 key2)

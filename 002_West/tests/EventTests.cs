@@ -131,11 +131,12 @@ namespace West.Tests
 			Assert.IsType<InvalidOperationException>(error);
 			Execute.OnUIThreadAsync(() => { throw new InvalidOperationException(); });
 
-			Execute.Initialize();
-			Execute.InitializeForTesting();
 			var background = false;
-			Execute.OnBackgroundThreadAsync(() => background = true);
+			var caller = new Thread(() => Execute.OnBackgroundThreadAsync(() => background = true)) { IsBackground = true };
+			caller.Start();
+			Assert.True(caller.Join(5000));
 			Assert.True(background);
+			Execute.WaitForBackgroundTasksToFinish();
 		}
 
 		[Fact]

@@ -170,7 +170,7 @@ namespace West.IO
 
         public override int GetHashCode()
         {
-            return _path.GetHashCode();
+            return _path == null ? 0 : _path.GetHashCode();
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace West.IO
         {
             if (obj is Directory)
                 return _path == ((Directory)obj)._path;
-            return _path.Equals(obj);
+            return _path != null && _path.Equals(obj);
         }
     }
 }

@@ -26,7 +26,11 @@ namespace West.IO
         /// </summary>
         public static File CurrentExecutable
         {
-            get { return Process.GetCurrentProcess().MainModule.FileName; }
+            get
+            {
+                using (var process = Process.GetCurrentProcess())
+                    return process.MainModule.FileName;
+            }
         }
 
         public static File Temp
@@ -272,7 +276,7 @@ namespace West.IO
             {
                 return string.Equals(_path, ((File)obj)._path);
             }
-            return _path.Equals(obj);
+            return _path != null && _path.Equals(obj);
         }
 
         /// <summary>
@@ -280,7 +284,7 @@ namespace West.IO
         /// </summary>
         public override int GetHashCode()
         {
-            return _path.GetHashCode();
+            return _path == null ? 0 : _path.GetHashCode();
         }
 
         public override string ToString()

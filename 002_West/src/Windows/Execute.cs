@@ -141,8 +141,8 @@ namespace West.Windows {
 
 		public static void OnBackgroundThreadAsync(Action fn, Action<Exception> error) {
 			// Waits for the background thread to publish its dispatcher, and spins forever if
-			// Initialize was never called.
-			while (_BackgroundDispatcher == null) {
+			// Initialize was never called; test mode needs none and runs fn inline.
+			while (!_Testing && _BackgroundDispatcher == null) {
 				Thread.Sleep(50);
 			}
 			Async(_BackgroundDispatcher, fn, error);
@@ -150,10 +150,14 @@ namespace West.Windows {
 
 		public static void WaitForBackgroundTasksToFinish() {
 			// This blocks until the background queue has drained down to idle priority; it throws
-			// if Initialize was never called.
-			_BackgroundDispatcher.Invoke(new Action(() => {
+			// if Initialize was never called. Test mode ran the work inline, so nothing is queued.
+			if (_Testing) {
+				return;
+			}
+			// The priority-first overload, which Mono's WindowsBase also has.
+			_BackgroundDispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Action(() => {
 				// Just wait - once a message with this low priority is executed, the dispatcher is probably idle.
-			}), DispatcherPriority.ApplicationIdle);
+			}));
 		}
 
 		/// <summary>
