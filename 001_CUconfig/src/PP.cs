@@ -133,7 +133,7 @@ namespace CUconfig
 
                 // The frame is STX, the command letter, the payload and ETX, and its checksum is
                 // written right after it as a second piece.
-                string command = '\u0002' + "R" + index2 + '\u0003';
+                string command = ControlByte.STX + "R" + index2 + ControlByte.ETX;
                 string checksum = CalculateChecksum(command);
 
                 // Reports the raw record index, not a percentage.
@@ -158,7 +158,7 @@ namespace CUconfig
 		{
             Connect(port, 0);
 
-            string command = '\u0002' + "D" + '\u0003';
+            string command = ControlByte.STX + "D" + ControlByte.ETX;
             string checksum = CalculateChecksum(command);
 
             port.Write(command, checksum);
@@ -173,7 +173,7 @@ namespace CUconfig
 		{
             Connect(port, 0);
 
-            string command = '\u0002' + "W" + '\u0003';
+            string command = ControlByte.STX + "W" + ControlByte.ETX;
             string checksum = CalculateChecksum(command);
 
             port.Write(command, checksum);
@@ -193,7 +193,7 @@ namespace CUconfig
 			// Fixed-width frame: STX, "C", five fields each padded with spaces to eight
 			// characters, then ETX, 42 characters in all. For example, 9600 is sent as "9600    ".
 			var sb = new StringBuilder();
-			sb.Append((char) 2);
+			sb.Append(ControlByte.STX);
 			sb.Append("C");
 			sb.Append(ps.Baud.ToString().PadRight(8, ' '));
 			sb.Append(ps.HardwareFlowControl ? "HARD    " : "NONE    ");
@@ -201,7 +201,7 @@ namespace CUconfig
 			// Any stop-bit setting other than One is sent as 2.
 			sb.Append(ps.StopBits == StopBits.One ? "1       " : "2       ");
 			sb.Append(ps.DataBits.ToString().PadRight(8, ' '));
-			sb.Append((char) 3);
+			sb.Append(ControlByte.ETX);
 			var data = sb.ToString();
 			var cs = CalculateChecksum(data);
 
