@@ -226,10 +226,10 @@ namespace CUconfig
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var comboBox0 = (ComboBox)sender;
+            var comboBox = (ComboBox)sender;
             // SelectedValue is null when the selection is cleared, which makes the buttons ask for
             // a port again.
-            var portname = (string)comboBox0.SelectedValue;
+            var portname = (string)comboBox.SelectedValue;
             PortName = portname;
             PortName2 = portname;
         }

@@ -25,11 +25,11 @@ namespace CUconfig
             // The version query goes out as one text line ending in CR LF; the second piece is
             // empty, so nothing follows it.
             string send = "ver 0\r\n";
-            string test3 = "";
+            string trailer = "";
 
             Console.WriteLine(send);
 
-            port.Write(send, test3);
+            port.Write(send, trailer);
             
             
             Console.WriteLine("Port written OK");
@@ -71,10 +71,10 @@ namespace CUconfig
 
             send += " " + settings.DataBits;
 
-            string test3 = " 0\r\n";
+            string trailer = " 0\r\n";
 
             Console.WriteLine(send);
-            port.Write(send, test3);
+            port.Write(send, trailer);
 
 
             Console.WriteLine("Port written OK");
@@ -99,7 +99,7 @@ namespace CUconfig
 		{
             logpath = lp;
 		    int index = 0;
-		    string index2 = "";
+		    string paddedIndex = "";
 		    string journal = "";
 
 		    // Records are fetched one index at a time and appended in order until the unit answers
@@ -108,32 +108,32 @@ namespace CUconfig
 		    {
                 Connect(port, 0);
 
-                index2 = index.ToString();
+                paddedIndex = index.ToString();
                 
                 // Pads the index to eight digits, so 42 becomes "00000042"; an index of nine or
                 // more digits is sent unpadded.
-                if (index2.Length == 1)
-                    index2 = "0000000" + index2;
-                else if (index2.Length == 2)
-                    index2 = "000000" + index2;
-                else if (index2.Length == 3)
-                    index2 = "00000" + index2;
-                else if (index2.Length == 4)
-                    index2 = "0000" + index2;
-                else if (index2.Length == 5)
-                    index2 = "000" + index2;
-                else if (index2.Length == 6)
-                    index2 = "00" + index2;
-                else if (index2.Length == 7)
-                    index2 = "0" + index2;
-                else if(index2.Length == 8)
+                if (paddedIndex.Length == 1)
+                    paddedIndex = "0000000" + paddedIndex;
+                else if (paddedIndex.Length == 2)
+                    paddedIndex = "000000" + paddedIndex;
+                else if (paddedIndex.Length == 3)
+                    paddedIndex = "00000" + paddedIndex;
+                else if (paddedIndex.Length == 4)
+                    paddedIndex = "0000" + paddedIndex;
+                else if (paddedIndex.Length == 5)
+                    paddedIndex = "000" + paddedIndex;
+                else if (paddedIndex.Length == 6)
+                    paddedIndex = "00" + paddedIndex;
+                else if (paddedIndex.Length == 7)
+                    paddedIndex = "0" + paddedIndex;
+                else if(paddedIndex.Length == 8)
                 {
                     //then the length is ok!                    
                 }
 
                 // The frame is STX, the command letter, the payload and ETX, and its checksum is
                 // written right after it as a second piece.
-                string command = ControlByte.STX + "R" + index2 + ControlByte.ETX;
+                string command = ControlByte.STX + "R" + paddedIndex + ControlByte.ETX;
                 string checksum = CalculateChecksum(command);
 
                 // Reports the raw record index, not a percentage.
@@ -245,11 +245,11 @@ namespace CUconfig
 
             // The reply is one text line, returned without its CR LF ending. A silent line raises
             // a TimeoutException from ReadByte.
-            var etx = port.Read(TIMEOUT).TakeWhile(c => c != '\n').ToArray();
+            var line = port.Read(TIMEOUT).TakeWhile(c => c != '\n').ToArray();
             Console.WriteLine("3");
 
 
-            result.Append(etx);
+            result.Append(line);
 		    var data = result.ToString().TrimEnd('\r');
 			return data;
 		}

@@ -37,9 +37,9 @@ namespace West
             // A null item is never of type T, so fn is skipped and null is returned.
             if (item is T)
             {
-                var secondItem = (T)item;
-                fn(secondItem);
-                return secondItem;
+                var typedItem = (T)item;
+                fn(typedItem);
+                return typedItem;
             }
             return item;
         }
