@@ -34,9 +34,7 @@ namespace CUconfig
             
             Console.WriteLine("Port written OK");
 
-            var result = GetDataResponse(port);
-
-			return result;
+            return GetDataResponse(port);
 		}
 
         public static object ChangeCOM(SPort port, PortSettings settings)
@@ -79,9 +77,7 @@ namespace CUconfig
 
             Console.WriteLine("Port written OK");
 
-            var result = GetDataResponse(port);
-
-            return result;
+            return GetDataResponse(port);
             
         }
 
@@ -163,9 +159,7 @@ namespace CUconfig
 
             port.Write(command, checksum);
 
-            var response = ReadResponse(port);
-
-            return response;
+            return ReadResponse(port);
 
 		}
 
@@ -178,9 +172,7 @@ namespace CUconfig
 
             port.Write(command, checksum);
 
-            var response = ReadResponse(port);
-
-            return response;
+            return ReadResponse(port);
 		}
 
 		public static void ChangeComParameters(SPort port, PortSettings ps)
@@ -239,8 +231,6 @@ namespace CUconfig
         
         private static string GetDataResponse(SPort port)
 		{
-		    var result = new StringBuilder();
-            
             Console.WriteLine("1");
 
             // The reply is one text line, returned without its CR LF ending. A silent line raises
@@ -249,9 +239,7 @@ namespace CUconfig
             Console.WriteLine("3");
 
 
-            result.Append(line);
-		    var data = result.ToString().TrimEnd('\r');
-			return data;
+            return new string(line).TrimEnd('\r');
 		}
 
         

@@ -56,8 +56,7 @@ namespace CUconfig
                     break;
                 b &= 255;
                 
-                var chars = System.Text.Encoding.GetEncoding(850).GetChars(new byte[] { (byte)b }, 0, 1)[0];
-                yield return chars;
+                yield return System.Text.Encoding.GetEncoding(850).GetChars(new byte[] { (byte)b }, 0, 1)[0];
             }
         }
 
